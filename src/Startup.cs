@@ -2,8 +2,6 @@ using SeldeLia.DevKit.Administration.UI;
 using SeldeLia.DevKit.AIChatBot.UI;
 using SeldeLia.DevKit.Application.Extensions;
 using SeldeLia.DevKit.Blogging.UI;
-using SeldeLia.DevKit.Blogging.UI.Models.FormModels.Categories;
-using SeldeLia.DevKit.Blogging.UI.Models.FormModels.Posts;
 using SeldeLia.DevKit.Clients.WebApp.Services;
 using SeldeLia.DevKit.Identity.UI;
 using SeldeLia.DevKit.Licensing.UI;

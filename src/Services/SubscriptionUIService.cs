@@ -1,5 +1,4 @@
 using SeldeLia.DevKit.Clients.WebApp.Models;
-using SeldeLia.DevKit.Core.Enums;
 using SeldeLia.DevKit.Core.Helpers;
 using SeldeLia.DevKit.Licensing.Services;
 using SeldeLia.DevKit.Subscription.Domain;

@@ -15,8 +15,6 @@ using SeldeLia.DevKit.Core.Helpers;
 using SeldeLia.DevKit.Licensing.Dtos;
 using SeldeLia.DevKit.Licensing.Resources;
 using SeldeLia.DevKit.Licensing.Services;
-using SeldeLia.DevKit.Payment.Domain.Enums;
-using SeldeLia.DevKit.Payment.Dtos.Orders;
 using SeldeLia.DevKit.Payment.Resources;
 using SeldeLia.DevKit.Payment.Services.Orders;
 using SeldeLia.DevKit.Payment.Services.Payment;

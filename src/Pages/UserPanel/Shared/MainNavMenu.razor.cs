@@ -9,7 +9,6 @@ using SeldeLia.DevKit.Licensing.Services;
 using SeldeLia.DevKit.Payment.Resources;
 using SeldeLia.DevKit.Payment.Services.Orders;
 using SeldeLia.DevKit.Payment.Services.Payment;
-using SeldeLia.DevKit.Payment.UI.Pages.Orders.Shared;
 using SeldeLia.DevKit.Subscription.Resources;
 using SeldeLia.DevKit.Subscription.Services.Subscriptions;
 using SeldeLia.DevKit.Web.Blazor.Server.Services;

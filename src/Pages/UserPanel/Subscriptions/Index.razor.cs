@@ -1,9 +1,6 @@
 using SeldeLia.DevKit.AIChatBot.Services.Chats;
-using SeldeLia.DevKit.AIChatBot.UI.Pages.ChatSettings.Components;
-using SeldeLia.DevKit.AIChatBot.UI.Pages.Chats.Components;
 using SeldeLia.DevKit.Clients.WebApp.Pages.UserPanel.Shared;
 using SeldeLia.DevKit.Clients.WebApp.Resources;
-using SeldeLia.DevKit.Clients.WebApp.ViewModels.Payment;
 using SeldeLia.DevKit.Contracts.Services;
 using SeldeLia.DevKit.Core;
 using SeldeLia.DevKit.Core.Extensions;
@@ -11,13 +8,10 @@ using SeldeLia.DevKit.Core.Helpers;
 using SeldeLia.DevKit.Core.Resources;
 using SeldeLia.DevKit.Licensing.Resources;
 using SeldeLia.DevKit.Licensing.Services;
-using SeldeLia.DevKit.Licensing.UI.Pages.ProductInstances.Components;
 using SeldeLia.DevKit.Payment.Dtos;
 using SeldeLia.DevKit.Payment.Resources;
 using SeldeLia.DevKit.Payment.Services.Orders;
 using SeldeLia.DevKit.Payment.Services.Payment;
-using SeldeLia.DevKit.Payment.UI.Pages.Orders.Components;
-using SeldeLia.DevKit.Payment.UI.Pages.Payment.Components;
 using SeldeLia.DevKit.Subscription.Dtos;
 using SeldeLia.DevKit.Subscription.Resources;
 using SeldeLia.DevKit.Subscription.Services.Subscriptions;
@@ -30,7 +24,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
-using static SeldeLia.DevKit.Payment.Statics.PaymentStatics;
 
 namespace SeldeLia.DevKit.Clients.WebApp.Pages.UserPanel.Subscriptions;
 

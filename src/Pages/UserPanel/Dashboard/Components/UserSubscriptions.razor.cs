@@ -7,7 +7,6 @@ using SeldeLia.DevKit.Clients.WebApp.Services;
 using SeldeLia.DevKit.Contracts.Domain;
 using SeldeLia.DevKit.Contracts.Services;
 using SeldeLia.DevKit.Core.Extensions;
-using SeldeLia.DevKit.Core.Extensions.ModalExtensions;
 using SeldeLia.DevKit.Core.Helpers;
 using SeldeLia.DevKit.Licensing.Resources;
 using SeldeLia.DevKit.Licensing.Services;

@@ -129,7 +129,7 @@ public class Subscriptions : SeldeLia.DevKit.Subscription.UI.Pages.Subscriptions
             builder.OpenElement(29, "td");
             // Lifetime subscriptions have no renewal, so the price cell shows a muted dash instead
             // of a price.
-            if (item.BillingCycle != BillingCycle.LifeTime)
+            if (item.BillingCycle != BillingCycle.Lifetime)
             {
                 builder.OpenElement(30, "span");
                 builder.AddAttribute(31, "class", "cell-text");
@@ -158,7 +158,7 @@ public class Subscriptions : SeldeLia.DevKit.Subscription.UI.Pages.Subscriptions
             builder.OpenElement(41, "td");
             // Auto-renewal has no meaning for lifetime subscriptions, so it shows the same dash as
             // the renewal price.
-            if (item.BillingCycle != BillingCycle.LifeTime)
+            if (item.BillingCycle != BillingCycle.Lifetime)
             {
                 builder.OpenElement(42, "span");
                 builder.AddAttribute(43, "class", "status-badge " + HtmlHelper.GetAutoRenewalEnabledClass(item.AutoRenewalEnabled));
