@@ -8,6 +8,7 @@ using Microsoft.AspNetCore.Authentication.Cookies;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Routing;
+using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Localization;
 using Microsoft.Extensions.Configuration;
@@ -62,6 +63,8 @@ namespace SeldeLia.DevKit.Web.Blazor.Server
     {
         public static void AddBlazorModule(this WebApplicationBuilder builder, params Type[] assembliesContaining)
         {
+            // The framework script and the libraries' styles are served from the build output in any environment.
+            builder.WebHost.UseStaticWebAssets();
             var services = builder.Services;
             services.AddRazorComponents().AddInteractiveServerComponents();
             services.AddLocalization();
