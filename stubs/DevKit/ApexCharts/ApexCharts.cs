@@ -5,9 +5,9 @@ using Microsoft.AspNetCore.Components.Rendering;
 
 namespace ApexCharts;
 
-public enum SeriesType { Line, Bar, Area }
-public enum Mode { Light, Dark }
-public enum PaletteType { Palette1, Palette10 }
+public enum SeriesType { Line }
+public enum Mode { Dark }
+public enum PaletteType { Palette10 }
 
 public class ApexChartOptions<TItem> where TItem : class
 {

@@ -21,9 +21,6 @@ public class CoreResource
     public const string Upgrade = "Upgrade";
     public const string OK = "OK";
     public const string Cancel = "Cancel";
-    public const string Close = "Close";
-    public const string Previous = "Previous";
-    public const string Next = "Next";
     public const string Loading = "Loading";
     public const string Save = "Save";
 }

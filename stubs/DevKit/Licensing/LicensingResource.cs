@@ -22,7 +22,5 @@ public class LicensingResource
     public const string Licenses_Regenerate_Btn = "Licenses Regenerate Btn";
     public const string Unlimited = "Unlimited";
     public const string View_Subscription = "View Subscription";
-    public const string Licenses = "Licenses";
     public const string Usage_Ip = "Usage Ip";
-    public const string Environment_All = "Environment All";
 }

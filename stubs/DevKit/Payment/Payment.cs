@@ -61,7 +61,6 @@ namespace SeldeLia.DevKit.Payment.Dtos
     public class GetOrderDto
     {
         public string Id { get; set; }
-        public string SubscriptionId { get; set; }
         public string PlanDisplayName { get; set; }
         public OrderType OrderType { get; set; }
         public PaymentStatus Status { get; set; }
@@ -101,7 +100,6 @@ namespace SeldeLia.DevKit.Payment.Services.Orders
                     .Select(o => new GetOrderDto
                     {
                         Id = o.Id,
-                        SubscriptionId = o.SubscriptionId,
                         PlanDisplayName = o.PlanDisplayName,
                         OrderType = o.OrderType,
                         Status = o.Status,

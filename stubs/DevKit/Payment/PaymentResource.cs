@@ -9,9 +9,4 @@ public class PaymentResource
     public const string Order_PaymentGateway = "Order PaymentGateway";
     public const string PaymentGateway_All = "PaymentGateway All";
     public const string PaymentStatus_All = "PaymentStatus All";
-    public const string Order_Date = "Order Date";
-    public const string Order_Plan = "Order Plan";
-    public const string Order_Status = "Order Status";
-    public const string Order_TotalAmount = "Order TotalAmount";
-    public const string Orders = "Orders";
 }
