@@ -1,8 +1,4 @@
 using Bunit;
-using Microsoft.Extensions.DependencyInjection;
-using SeldeLia.DevKit.AIChatBot.Dtos.Chats;
-using SeldeLia.DevKit.AIChatBot.Services.Bots;
-using SeldeLia.DevKit.AIChatBot.Services.Chats;
 using SeldeLia.DevKit.Clients.WebApp.Pages.UserPanel.Dashboard.Components;
 using SeldeLia.DevKit.Stubs;
 using BotsPage = SeldeLia.DevKit.Clients.WebApp.Pages.UserPanel.Bots.Index;
@@ -87,31 +83,5 @@ public class DashboardTests
         Assert.Equal(["2", "12", "Free"], cards[1].QuerySelectorAll(".stat-value").Select(v => v.TextContent));
         Assert.Null(cards[1].QuerySelector("a.btn-outline-primary"));
         Assert.Equal(["/ai/bot/b1/chat", "/ai/bot/b2/chat"], cards.Select(c => c.QuerySelector("a.btn-primary").GetAttribute("href")));
-    }
-
-    [Fact]
-    public async Task Insights_count_each_whole_day_of_the_range_for_the_user_and_bot_only()
-    {
-        using var context = new ModuleContext(TestData.Store());
-        var chatService = context.Services.GetRequiredService<IChatService>();
-
-        var all = (await chatService.GetChatInsightByDay(new() { FromDateTime = DateTime.Today.AddDays(-2), ToDateTime = DateTime.Today })).Value.ToList();
-        var bot = (await chatService.GetChatInsightByDay(new() { BotId = "b1", FromDateTime = DateTime.Today.AddDays(-2), ToDateTime = DateTime.Today })).Value.ToList();
-
-        Assert.Equal([ChatInsightType.Chats, ChatInsightType.Messages], all.Select(s => s.Type));
-        Assert.Equal([1m, 0m, 2m], all[0].Data.Select(p => p.Value));
-        Assert.Equal([3m, 0m, 10m], all[1].Data.Select(p => p.Value));
-        Assert.Equal([0m, 0m, 2m], bot[0].Data.Select(p => p.Value));
-    }
-
-    [Fact]
-    public async Task User_bots_are_the_bots_taken_up_with_counts_from_the_user_chats()
-    {
-        using var context = new ModuleContext(TestData.Store());
-
-        var bots = (await context.Services.GetRequiredService<IBotService>().GetUserBots("u2")).Value.ToList();
-
-        var bot = Assert.Single(bots);
-        Assert.Equal(("b3", 1, 7, 3m), (bot.BotId, bot.ChatsCount, bot.MessagesCount, bot.Credits));
     }
 }

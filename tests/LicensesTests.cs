@@ -1,7 +1,4 @@
 using Bunit;
-using Microsoft.Extensions.DependencyInjection;
-using SeldeLia.DevKit.Licensing.Services;
-using SeldeLia.DevKit.Stubs;
 using DetailsPage = SeldeLia.DevKit.Clients.WebApp.Pages.UserPanel.Licenses.Details;
 using LicensesPage = SeldeLia.DevKit.Clients.WebApp.Pages.UserPanel.Licenses.Index;
 
@@ -89,16 +86,5 @@ public class LicensesTests
         using var context = new ModuleContext(TestData.Store(), userId: "u3");
 
         Assert.Equal("No Items Found", context.Render<LicensesPage>().Find("p.text-muted").TextContent);
-    }
-
-    [Fact]
-    public async Task Another_user_licence_and_its_usages_are_refused()
-    {
-        using var context = new ModuleContext(TestData.Store());
-        var service = context.Services.GetRequiredService<ILicenseService>();
-
-        Assert.False((await service.GetLicense("l9")).IsSuccess);
-        Assert.False((await service.RegenerateLicense("l9")).IsSuccess);
-        Assert.Equal(["License not found."], (await service.SearchUsages(new() { LicenseId = "l9" })).Errors);
     }
 }

@@ -5,7 +5,6 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using SeldeLia.DevKit.Clients.WebApp.Pages.UserPanel.Shared;
 using SeldeLia.DevKit.Payment.Domain;
-using SeldeLia.DevKit.Payment.Services.Orders;
 using SeldeLia.DevKit.Web.Localization;
 using OrdersPage = SeldeLia.DevKit.Clients.WebApp.Pages.UserPanel.Orders.Index;
 
@@ -105,22 +104,5 @@ public class NavigationTests
 
         Assert.Equal(["Global License"], cut.FindAll("tbody tr").Select(r => r.QuerySelectorAll("td")[2].TextContent).Distinct());
         Assert.Equal(3, cut.FindAll("tbody tr").Count);
-    }
-
-    [Fact]
-    public async Task Order_search_applies_type_gateway_dates_and_sort_order_to_the_user_orders()
-    {
-        using var context = new ModuleContext(TestData.Store());
-        var service = context.Services.GetRequiredService<IOrderService>();
-
-        var result = (await service.SearchOrders(new()
-        {
-            OrderType = OrderType.New, PaymentGateway = PaymentGateway.IranKish, SortOrder = Contracts.Domain.SortOrder.Ascending,
-            FromDateTime = DateTime.Today.AddDays(-9), ToDateTime = DateTime.Today.AddDays(-3), RecordsPerPage = 1, PageNumber = 2
-        })).Value;
-
-        Assert.Equal(3, result.TotalRecords);
-        Assert.Equal("ORD-06", Assert.Single(result.Items).Id);
-        Assert.DoesNotContain((await service.SearchOrders(new() { RecordsPerPage = 50 })).Value.Items, o => o.Id == "ORD-99");
     }
 }

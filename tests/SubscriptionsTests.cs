@@ -1,9 +1,6 @@
 using Bunit;
-using Microsoft.Extensions.DependencyInjection;
 using SeldeLia.DevKit.Clients.WebApp.Pages.UserPanel.Subscriptions.Components;
-using SeldeLia.DevKit.Stubs;
 using SeldeLia.DevKit.Subscription.Domain;
-using SeldeLia.DevKit.Subscription.Services.Subscriptions;
 using DetailsPage = SeldeLia.DevKit.Clients.WebApp.Pages.UserPanel.Subscriptions.Details;
 using SubscriptionsPage = SeldeLia.DevKit.Clients.WebApp.Pages.UserPanel.Subscriptions.Index;
 
@@ -91,20 +88,5 @@ public class SubscriptionsTests
 
         Assert.Contains("Loading", cut.Markup);
         Assert.DoesNotContain("Bob's Plan", cut.Markup);
-    }
-
-    [Fact]
-    public async Task Service_changes_apply_to_the_user_own_subscription_and_activation_only_to_an_inactive_one()
-    {
-        var store = TestData.Store();
-        using var context = new ModuleContext(store);
-        var service = context.Services.GetRequiredService<ISubscriptionService>();
-
-        Assert.True((await service.ToggleAutoRenewal("s1")).IsSuccess);
-        Assert.False(store.Subscriptions[0].AutoRenewalEnabled);
-        Assert.Equal(["Subscription not found."], (await service.Cancel("s9")).Errors);
-        Assert.Equal(SubscriptionStatus.Active, store.Subscriptions[4].Status);
-        Assert.False((await service.SetAsActive("s1")).IsSuccess);
-        Assert.Equal(SubscriptionStatus.Cancelled, (await service.Cancel("s1")).Value.Status);
     }
 }

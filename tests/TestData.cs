@@ -40,8 +40,8 @@ public static class TestData
             OrderType = (OrderType)(i % 3), Status = (PaymentStatus)(i % 3), PaymentGateway = PaymentGateway.IranKish,
             TotalAmount = 10m * i, CreationTime = DateTime.Today.AddDays(-i).AddHours(12)
         }).Append(new() { Id = "ORD-99", UserId = "u2", SubscriptionId = "s9", PlanDisplayName = "Bob's Plan", CreationTime = DateTime.Today }).ToList(),
-        Bots = [new() { Id = "b1", DisplayName = "Support Assistant", RequiresCredit = true }, new() { Id = "b2", DisplayName = "FAQ Bot" }, new() { Id = "b3", DisplayName = "Sales Bot", RequiresCredit = true }],
-        UserBots = [new() { UserId = "u1", BotId = "b1", Credits = 125.5m }, new() { UserId = "u1", BotId = "b2" }, new() { UserId = "u2", BotId = "b3", Credits = 3 }],
+        Bots = [new() { Id = "b1", DisplayName = "Support Assistant", RequiresCredit = true }, new() { Id = "b2", DisplayName = "FAQ Bot" }, new() { Id = "b3", DisplayName = "Sales Bot" }],
+        UserBots = [new() { UserId = "u1", BotId = "b1", Credits = 125.5m }, new() { UserId = "u1", BotId = "b2" }, new() { UserId = "u2", BotId = "b3" }],
         Chats =
         [
             new() { UserId = "u1", BotId = "b1", CreationTime = DateTime.Today.AddHours(9), MessagesCount = 4 },
