@@ -34,6 +34,9 @@ public class SubscriptionsTests
 
         Assert.Empty(cut.FindAll("tbody tr"));
         Assert.Contains("No Active Subscriptions", cut.Find(".no-subscription-section").TextContent);
+
+        var withoutModel = context.Render<Subscriptions>();
+        Assert.Contains("No Active Subscriptions", withoutModel.Find(".no-subscription-section").TextContent);
     }
 
     [Fact]

@@ -93,7 +93,7 @@ public class Subscriptions : SeldeLia.DevKit.Subscription.UI.Pages.Subscriptions
         // Pre-incremented at the cell, so the first row shows 1 and the count follows the order of
         // Model.
         var rowNumber = 0;
-        foreach (var item in Model)
+        foreach (var item in Model ?? [])
         {
             builder.OpenElement(12, "tr");
             builder.AddAttribute(13, "class", "cursor-pointer");
