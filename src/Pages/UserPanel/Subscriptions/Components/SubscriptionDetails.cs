@@ -96,7 +96,7 @@ public class SubscriptionDetails : SeldeLia.DevKit.Subscription.UI.Pages.Subscri
         builder.AddAttribute(8, "class", "detail-content");
         builder.OpenElement(9, "span");
         builder.AddAttribute(10, "class", "detail-label");
-        builder.AddContent(11, (string)WebAppClientLocalizer[WebAppClientResource.Plan_Name]);
+        builder.AddContent(11, WebAppClientLocalizer[WebAppClientResource.Plan_Name]);
         builder.CloseElement();
         builder.AddMarkupContent(12, "\r\n                    ");
         builder.OpenElement(13, "span");
@@ -115,7 +115,7 @@ public class SubscriptionDetails : SeldeLia.DevKit.Subscription.UI.Pages.Subscri
         builder.AddAttribute(21, "class", "detail-content");
         builder.OpenElement(22, "span");
         builder.AddAttribute(23, "class", "detail-label");
-        builder.AddContent(24, (string)WebAppClientLocalizer[WebAppClientResource.Renewal_Price]);
+        builder.AddContent(24, WebAppClientLocalizer[WebAppClientResource.Renewal_Price]);
         builder.CloseElement();
         builder.AddMarkupContent(25, "\r\n                    ");
         builder.OpenElement(26, "span");
@@ -147,7 +147,7 @@ public class SubscriptionDetails : SeldeLia.DevKit.Subscription.UI.Pages.Subscri
         builder.AddAttribute(37, "class", "detail-content");
         builder.OpenElement(38, "span");
         builder.AddAttribute(39, "class", "detail-label");
-        builder.AddContent(40, (string)SubscriptionLocalizer[SubscriptionResource.Subscription_BillingCycle]);
+        builder.AddContent(40, SubscriptionLocalizer[SubscriptionResource.Subscription_BillingCycle]);
         builder.CloseElement();
         builder.AddMarkupContent(41, "\r\n                    ");
         builder.OpenElement(42, "span");
@@ -167,16 +167,15 @@ public class SubscriptionDetails : SeldeLia.DevKit.Subscription.UI.Pages.Subscri
             builder.AddAttribute(49, "class", "detail-content");
             builder.OpenElement(50, "span");
             builder.AddAttribute(51, "class", "detail-label");
-            builder.AddContent(52, (string)SubscriptionLocalizer[SubscriptionResource.Subscription_AutoRenewalEnabled]);
+            builder.AddContent(52, SubscriptionLocalizer[SubscriptionResource.Subscription_AutoRenewalEnabled]);
             builder.CloseElement();
             builder.AddMarkupContent(53, "\r\n                        ");
             builder.OpenElement(54, "span");
             builder.AddAttribute(55, "class", "detail-value " + (Subscription.AutoRenewalEnabled ? "detail-enabled" : "detail-disabled"));
-            // The cast to string turns the LocalizedString into its localized text. The wording
-            // and the CSS class both follow AutoRenewalEnabled.
-            builder.AddContent(56, (string)(Subscription.AutoRenewalEnabled
+            // The wording and the CSS class both follow AutoRenewalEnabled.
+            builder.AddContent(56, Subscription.AutoRenewalEnabled
                 ? WebAppClientLocalizer[WebAppClientResource.Enabled]
-                : WebAppClientLocalizer[WebAppClientResource.Disabled]));
+                : WebAppClientLocalizer[WebAppClientResource.Disabled]);
             builder.CloseElement();
             builder.CloseElement();
             builder.CloseElement();
@@ -190,7 +189,7 @@ public class SubscriptionDetails : SeldeLia.DevKit.Subscription.UI.Pages.Subscri
         builder.AddAttribute(61, "class", "detail-content");
         builder.OpenElement(62, "span");
         builder.AddAttribute(63, "class", "detail-label");
-        builder.AddContent(64, (string)SubscriptionLocalizer[SubscriptionResource.Subscription_State]);
+        builder.AddContent(64, SubscriptionLocalizer[SubscriptionResource.Subscription_State]);
         builder.CloseElement();
         builder.AddMarkupContent(65, "\r\n                    ");
         builder.OpenElement(66, "span");
@@ -212,7 +211,7 @@ public class SubscriptionDetails : SeldeLia.DevKit.Subscription.UI.Pages.Subscri
             builder.AddAttribute(73, "class", "detail-content");
             builder.OpenElement(74, "span");
             builder.AddAttribute(75, "class", "detail-label");
-            builder.AddContent(76, (string)SubscriptionLocalizer[SubscriptionResource.Plan_Credits]);
+            builder.AddContent(76, SubscriptionLocalizer[SubscriptionResource.Plan_Credits]);
             builder.CloseElement();
             builder.AddMarkupContent(77, "\r\n                        ");
             builder.OpenElement(78, "span");
@@ -233,7 +232,7 @@ public class SubscriptionDetails : SeldeLia.DevKit.Subscription.UI.Pages.Subscri
         builder.AddAttribute(85, "class", "detail-content");
         builder.OpenElement(86, "span");
         builder.AddAttribute(87, "class", "detail-label");
-        builder.AddContent(88, (string)SubscriptionLocalizer[SubscriptionResource.PaidOrdersCount]);
+        builder.AddContent(88, SubscriptionLocalizer[SubscriptionResource.PaidOrdersCount]);
         builder.CloseElement();
         builder.AddMarkupContent(89, "\r\n                    ");
         builder.OpenElement(90, "a");
@@ -245,7 +244,7 @@ public class SubscriptionDetails : SeldeLia.DevKit.Subscription.UI.Pages.Subscri
         // "Items".
         builder.AddContent(93, Subscription.OrdersCount);
         builder.AddContent(94, " ");
-        builder.AddContent(95, (string)WebAppClientLocalizer[WebAppClientResource.Items]);
+        builder.AddContent(95, WebAppClientLocalizer[WebAppClientResource.Items]);
         builder.CloseElement();
         builder.CloseElement();
         builder.CloseElement();
@@ -259,7 +258,7 @@ public class SubscriptionDetails : SeldeLia.DevKit.Subscription.UI.Pages.Subscri
         builder.AddAttribute(101, "class", "detail-content");
         builder.OpenElement(102, "span");
         builder.AddAttribute(103, "class", "detail-label");
-        builder.AddContent(104, (string)SubscriptionLocalizer[SubscriptionResource.Subscription_StartTime]);
+        builder.AddContent(104, SubscriptionLocalizer[SubscriptionResource.Subscription_StartTime]);
         builder.CloseElement();
         builder.AddMarkupContent(105, "\r\n                    ");
         builder.OpenElement(106, "span");
@@ -279,7 +278,7 @@ public class SubscriptionDetails : SeldeLia.DevKit.Subscription.UI.Pages.Subscri
             builder.AddAttribute(113, "class", "detail-content");
             builder.OpenElement(114, "span");
             builder.AddAttribute(115, "class", "detail-label");
-            builder.AddContent(116, (string)SubscriptionLocalizer[SubscriptionResource.Subscription_EndTime]);
+            builder.AddContent(116, SubscriptionLocalizer[SubscriptionResource.Subscription_EndTime]);
             builder.CloseElement();
             builder.AddMarkupContent(117, "\r\n                        ");
             builder.OpenElement(118, "span");
@@ -299,7 +298,7 @@ public class SubscriptionDetails : SeldeLia.DevKit.Subscription.UI.Pages.Subscri
         builder.OpenElement(124, "div");
         builder.AddAttribute(125, "class", "section-title");
         builder.AddMarkupContent(126, "<i class=\"bi bi-gear me-2\"></i>\r\n                    ");
-        builder.AddContent(127, (string)WebAppClientLocalizer[WebAppClientResource.Actions]);
+        builder.AddContent(127, WebAppClientLocalizer[WebAppClientResource.Actions]);
         builder.CloseElement();
         builder.AddMarkupContent(128, "\r\n            ");
         builder.OpenElement(129, "div");
@@ -317,12 +316,12 @@ public class SubscriptionDetails : SeldeLia.DevKit.Subscription.UI.Pages.Subscri
             builder.AddAttribute(136, "class", "action-content");
             builder.OpenElement(137, "span");
             builder.AddAttribute(138, "class", "action-title");
-            builder.AddContent(139, (string)CoreLocalizer[CoreResource.Upgrade]);
+            builder.AddContent(139, CoreLocalizer[CoreResource.Upgrade]);
             builder.CloseElement();
             builder.AddMarkupContent(140, "\r\n                            ");
             builder.OpenElement(141, "span");
             builder.AddAttribute(142, "class", "action-desc");
-            builder.AddContent(143, (string)WebAppClientLocalizer[WebAppClientResource.Upgrade_To_Better_Plan]);
+            builder.AddContent(143, WebAppClientLocalizer[WebAppClientResource.Upgrade_To_Better_Plan]);
             builder.CloseElement();
             builder.CloseElement();
             builder.CloseElement();
@@ -340,12 +339,12 @@ public class SubscriptionDetails : SeldeLia.DevKit.Subscription.UI.Pages.Subscri
             builder.AddAttribute(149, "class", "action-content");
             builder.OpenElement(150, "span");
             builder.AddAttribute(151, "class", "action-title");
-            builder.AddContent(152, (string)SubscriptionLocalizer[SubscriptionResource.Renew_Subscription]);
+            builder.AddContent(152, SubscriptionLocalizer[SubscriptionResource.Renew_Subscription]);
             builder.CloseElement();
             builder.AddMarkupContent(153, "\r\n                            ");
             builder.OpenElement(154, "span");
             builder.AddAttribute(155, "class", "action-desc");
-            builder.AddContent(156, (string)WebAppClientLocalizer[WebAppClientResource.Extend_Current_Plan]);
+            builder.AddContent(156, WebAppClientLocalizer[WebAppClientResource.Extend_Current_Plan]);
             builder.CloseElement();
             builder.CloseElement();
             builder.CloseElement();
@@ -366,16 +365,16 @@ public class SubscriptionDetails : SeldeLia.DevKit.Subscription.UI.Pages.Subscri
             builder.AddAttribute(162, "class", "action-content");
             builder.OpenElement(163, "span");
             builder.AddAttribute(164, "class", "action-title");
-            builder.AddContent(165, (string)(Subscription.AutoRenewalEnabled
+            builder.AddContent(165, Subscription.AutoRenewalEnabled
                 ? SubscriptionLocalizer[SubscriptionResource.Disable_AutoRenewal]
-                : SubscriptionLocalizer[SubscriptionResource.Enable_AutoRenewal]));
+                : SubscriptionLocalizer[SubscriptionResource.Enable_AutoRenewal]);
             builder.CloseElement();
             builder.AddMarkupContent(166, "\r\n                            ");
             builder.OpenElement(167, "span");
             builder.AddAttribute(168, "class", "action-desc");
-            builder.AddContent(169, (string)(Subscription.AutoRenewalEnabled
+            builder.AddContent(169, Subscription.AutoRenewalEnabled
                 ? WebAppClientLocalizer[WebAppClientResource.Turn_Off_Automatic_Billing]
-                : WebAppClientLocalizer[WebAppClientResource.Enable_Automatic_Billing]));
+                : WebAppClientLocalizer[WebAppClientResource.Enable_Automatic_Billing]);
             builder.CloseElement();
             builder.CloseElement();
             builder.CloseElement();
@@ -393,12 +392,12 @@ public class SubscriptionDetails : SeldeLia.DevKit.Subscription.UI.Pages.Subscri
             builder.AddAttribute(175, "class", "action-content");
             builder.OpenElement(176, "span");
             builder.AddAttribute(177, "class", "action-title");
-            builder.AddContent(178, (string)SubscriptionLocalizer[SubscriptionResource.Cancel]);
+            builder.AddContent(178, SubscriptionLocalizer[SubscriptionResource.Cancel]);
             builder.CloseElement();
             builder.AddMarkupContent(179, "\r\n                            ");
             builder.OpenElement(180, "span");
             builder.AddAttribute(181, "class", "action-desc");
-            builder.AddContent(182, (string)WebAppClientLocalizer[WebAppClientResource.End_Your_Subscription]);
+            builder.AddContent(182, WebAppClientLocalizer[WebAppClientResource.End_Your_Subscription]);
             builder.CloseElement();
             builder.CloseElement();
             builder.CloseElement();
@@ -418,12 +417,12 @@ public class SubscriptionDetails : SeldeLia.DevKit.Subscription.UI.Pages.Subscri
             builder.AddAttribute(188, "class", "action-content");
             builder.OpenElement(189, "span");
             builder.AddAttribute(190, "class", "action-title");
-            builder.AddContent(191, (string)SubscriptionLocalizer[SubscriptionResource.Activate]);
+            builder.AddContent(191, SubscriptionLocalizer[SubscriptionResource.Activate]);
             builder.CloseElement();
             builder.AddMarkupContent(192, "\r\n                            ");
             builder.OpenElement(193, "span");
             builder.AddAttribute(194, "class", "action-desc");
-            builder.AddContent(195, (string)WebAppClientLocalizer[WebAppClientResource.Activate_Your_Subscription]);
+            builder.AddContent(195, WebAppClientLocalizer[WebAppClientResource.Activate_Your_Subscription]);
             builder.CloseElement();
             builder.CloseElement();
             builder.CloseElement();
@@ -440,12 +439,12 @@ public class SubscriptionDetails : SeldeLia.DevKit.Subscription.UI.Pages.Subscri
             builder.AddAttribute(201, "class", "action-content");
             builder.OpenElement(202, "span");
             builder.AddAttribute(203, "class", "action-title");
-            builder.AddContent(204, (string)SubscriptionLocalizer[SubscriptionResource.View_License]);
+            builder.AddContent(204, SubscriptionLocalizer[SubscriptionResource.View_License]);
             builder.CloseElement();
             builder.AddMarkupContent(205, "\r\n                            ");
             builder.OpenElement(206, "span");
             builder.AddAttribute(207, "class", "action-desc");
-            builder.AddContent(208, (string)WebAppClientLocalizer[WebAppClientResource.View_Your_License]);
+            builder.AddContent(208, WebAppClientLocalizer[WebAppClientResource.View_Your_License]);
             builder.CloseElement();
             builder.CloseElement();
             builder.CloseElement();

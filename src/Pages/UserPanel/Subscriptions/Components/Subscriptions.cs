@@ -197,7 +197,7 @@ public class Subscriptions : SeldeLia.DevKit.Subscription.UI.Pages.Subscriptions
             builder.AddAttribute(58, "href", "/subscription/details/" + item.Id);
             builder.AddAttribute(59, "class", "btn btn-sm btn-outline-primary");
             builder.AddMarkupContent(60, "<i class=\"bi bi-eye me-1\"></i> ");
-            builder.AddContent(61, (string)WebAppClientLocalizer[WebAppClientResource.View]);
+            builder.AddContent(61, WebAppClientLocalizer[WebAppClientResource.View]);
             builder.CloseElement();
             builder.CloseElement();
 
@@ -221,13 +221,13 @@ public class Subscriptions : SeldeLia.DevKit.Subscription.UI.Pages.Subscriptions
             builder.AddAttribute(68, "class", "no-subscription-text");
             builder.OpenElement(69, "span");
             builder.AddAttribute(70, "class", "no-subscription-message");
-            builder.AddContent(71, (string)WebAppClientLocalizer[WebAppClientResource.No_Active_Subscriptions]);
+            builder.AddContent(71, WebAppClientLocalizer[WebAppClientResource.No_Active_Subscriptions]);
             builder.CloseElement();
             builder.AddMarkupContent(72, " ");
             builder.OpenElement(73, "a");
             builder.AddAttribute(74, "href", "/plans/order");
             builder.AddAttribute(75, "class", "browse-plans-link");
-            builder.AddContent(76, (string)WebAppClientLocalizer[WebAppClientResource.Browse_Plans]);
+            builder.AddContent(76, WebAppClientLocalizer[WebAppClientResource.Browse_Plans]);
             builder.CloseElement();
             builder.CloseElement();
             builder.CloseElement();
