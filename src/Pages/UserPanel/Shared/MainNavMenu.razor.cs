@@ -89,7 +89,7 @@ namespace SeldeLia.DevKit.Clients.WebApp.Pages.UserPanel.Shared
             // CustomNavMenu calls back into OnNavItemClicked, so its entries close the menu just
             // like the built-in items.
             builder.OpenComponent<CustomNavMenu>(10);
-            builder.AddComponentParameter(11, "NavItemClickedCallback", EventCallback.Factory.Create(this, new Func<Task>(OnNavItemClicked)));
+            builder.AddComponentParameter(11, "NavItemClickedCallback", EventCallback.Factory.Create(this, OnNavItemClicked));
             builder.CloseComponent();
 
             // This is a plain anchor rather than a NavLink. It opens the public site in a new tab,
@@ -127,7 +127,7 @@ namespace SeldeLia.DevKit.Clients.WebApp.Pages.UserPanel.Shared
             builder.OpenComponent<NavLink>(2);
             // NavLink forwards unmatched parameters such as onclick to its anchor. The class value
             // is merged with the active class when the link matches.
-            builder.AddComponentParameter(3, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Action(CloseNavMenu)));
+            builder.AddComponentParameter(3, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, CloseNavMenu));
             builder.AddComponentParameter(4, "class", linkClass);
             builder.AddComponentParameter(5, "href", href);
             // Skipping sequence 6 when no match is given keeps the remaining frames at the same

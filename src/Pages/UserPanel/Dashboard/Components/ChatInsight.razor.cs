@@ -116,7 +116,7 @@ public class ChatInsight : ComponentBase
         StateHasChanged();
 
         // Null on the first load and whenever the chart has not yet rendered.
-        if ((ChatChart) != null!)
+        if (ChatChart != null)
         {
             await ChatChart.UpdateSeriesAsync(true);
         }
