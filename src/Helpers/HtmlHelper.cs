@@ -153,8 +153,8 @@ public static class HtmlHelper
     /// <param name="autoRenewalEnabled">Whether auto-renewal is enabled</param>
     /// <returns>Bootstrap icon class name</returns>
     public static string GetAutoRenewalEnabledIcon(bool autoRenewalEnabled) => autoRenewalEnabled
-        ? $"bi bi-check-circle"
-        : $"bi bi-x-circle";
+        ? "bi bi-check-circle"
+        : "bi bi-x-circle";
 
     /// <summary>
     /// Gets the Bootstrap CSS class for auto-renewal status
@@ -194,15 +194,15 @@ public static class HtmlHelper
     /// </summary>
     /// <param name="price">The price value</param>
     /// <param name="currency">The currency settings</param>
-    /// <param name="freePriceLable">Label to show for free prices</param>
+    /// <param name="freePriceLabel">Label to show for free prices</param>
     /// <returns>Formatted HTML string for the price</returns>
     public static MarkupString GetPrice(this decimal? price, GetCurrencyDto currency,
-        string freePriceLable = "Free")
+        string freePriceLabel = "Free")
     {
         // Null and zero both show the free label, and currency is then never read. Negative values
         // fall through and are formatted as a normal price.
         if (price == null || price.Value == 0)
-            return new MarkupString($"<span class='text-success'>{freePriceLable}</span>");
+            return new MarkupString($"<span class='text-success'>{freePriceLabel}</span>");
 
         // Reached only for a non-zero price, so currency must be non-null here even though free
         // prices accept a null one.
@@ -212,13 +212,9 @@ public static class HtmlHelper
         // show a different number of places.
         var priceValue = price.Value.ToFormattedPrice(decimalDigits);
 
-        var plainText = "";
-
         // The symbol goes directly before the number with no space in between, whatever the
         // currency.
-        plainText += $"<span>{currencySymbol}{priceValue}</span>";
-
-        return new MarkupString(plainText);
+        return new MarkupString($"<span>{currencySymbol}{priceValue}</span>");
     }
 
     /// <summary>
