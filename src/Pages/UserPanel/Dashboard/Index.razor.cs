@@ -32,7 +32,7 @@ namespace SeldeLia.DevKit.Clients.WebApp.Pages.UserPanel.Dashboard;
 public class Index : ComponentBase
 {
     /// <summary>
-    /// Filled by the reference capture at 278 after ChatInsight first renders, so it is null before
+    /// Filled by the reference capture at 39 after ChatInsight first renders, so it is null before
     /// that.
     /// </summary>
     protected Components.ChatInsight ChatInsightComponent;
@@ -75,7 +75,7 @@ public class Index : ComponentBase
         builder.AddAttribute(17, "class", "analytics-header");
         builder.OpenElement(18, "h4");
         builder.AddAttribute(19, "class", "analytics-title");
-        // The Bootstrap collapse toggle targets the element with id filterForm at 264, so the two
+        // The Bootstrap collapse toggle targets the element with id filterForm at 29, so the two
         // ids must match. aria-expanded is "false" because that panel starts without "show", i.e.
         // collapsed.
         builder.AddAttribute(20, "data-bs-toggle", "collapse");

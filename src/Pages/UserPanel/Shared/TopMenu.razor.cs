@@ -69,8 +69,8 @@ namespace SeldeLia.DevKit.Clients.WebApp.Pages.UserPanel.Shared
             builder.AddAttribute(1, "class", "dropdown");
             builder.AddMarkupContent(2, "<button class=\"btn btn-link text-white p-0 user-menu-btn\" type=\"button\" id=\"userMenuDropdown\" data-bs-toggle=\"dropdown\" aria-expanded=\"false\"><i class=\"bi bi-person-circle fs-4\"></i></button>\r\n    ");
             builder.OpenElement(3, "ul");
-            // Must stay equal to the button id userMenuDropdown in the markup above.
             builder.AddAttribute(4, "class", "dropdown-menu dropdown-menu-end user-dropdown");
+            // Must stay equal to the button id userMenuDropdown in the markup above.
             builder.AddAttribute(5, "aria-labelledby", "userMenuDropdown");
 
             builder.OpenElement(6, "li");
